@@ -1,0 +1,38 @@
+using Talnofen.Math;
+using UnityEngine;
+
+namespace Game.Path.Obstacles
+{
+    public class BoxGroup : Obstacle
+    {
+        [SerializeField]
+        private RangeI _boxCountRange;
+        [SerializeField]
+        private RangeF _boxSizeRange;
+
+        public override ObstacleType obstacleType { get { return ObstacleType.BoxGroup; } }
+
+        public void Init(Vector3 pos, Transform parent, ObstaclePoolManager poolManager)
+        {
+            base.Init(pos, parent);
+            pos.y += 0.5f;
+
+            var boxCount = _boxCountRange.random;
+            if(boxCount == 0)
+            {
+                return;
+            }
+
+            var radius = 2.0f;
+            for (int i = 0; i < boxCount; i++)
+            {
+                var obst = poolManager.GetNext(ObstacleType.Box);
+                var angle = Angle.randomCircle;
+                var obstPos = pos + new Vector3(angle.cosine, 0.0f, angle.sine) * Random.Range(0.0f, radius);
+                obst.Init(obstPos, trans);
+                var s = _boxSizeRange.random;
+                obst.trans.localScale = new Vector3(s, s, s);
+            }
+        }
+    }
+}

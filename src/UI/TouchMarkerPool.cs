@@ -1,0 +1,9 @@
+using Talnofen.Utils;
+
+namespace Game.UI
+{
+    public class TouchMarkerPool : BehaviourPool<TouchMarker>
+    {
+
+    }
+}

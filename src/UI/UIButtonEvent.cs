@@ -1,0 +1,11 @@
+using UnityEngine.Events;
+
+namespace Game.UI
+{
+    
+
+    public class UIButtonEvent : UnityEvent<UIButton>
+    {
+
+    }
+}
