@@ -435,8 +435,8 @@ namespace Game {
 
 		private void OnAdManagerEvent(AdManagerEventData data) {
 			switch (data.eventType) {
-				case AdManagerEventType.AdCanceled:
-				case AdManagerEventType.AdError: {
+				case AdManagerEventType.AdClosed:
+				case AdManagerEventType.AdFailed: {
 					if (data.adType == AdType.Interstitial && _state == LevelState.ShowingInterstitial) {
 						SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 						return;

@@ -1,0 +1,7 @@
+namespace Game.Effects
+{
+    public enum ParticleType
+    {
+        Confetti
+    }
+}

@@ -1,0 +1,11 @@
+namespace Game.Graphics
+{
+    public enum ColorType
+    {
+        Track,
+        TrackWalls,
+        GoalHole,
+        Player,
+        Background
+    }
+}

@@ -1,0 +1,9 @@
+namespace Game {
+
+	public enum InputEventType {
+		Down,
+		Drag,
+		Up
+	}
+
+}

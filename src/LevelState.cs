@@ -1,0 +1,13 @@
+namespace Game {
+
+	public enum LevelState {
+		Undef,
+		MainMenu,
+		Playing,
+		Win,
+		Lose,
+		ReviveMenu,
+		ShowingInterstitial
+	}
+
+}

@@ -1,0 +1,8 @@
+namespace Game.Path
+{
+  public enum EdgeSide
+  {
+    Left,
+    Right
+  }
+}

@@ -1,0 +1,10 @@
+namespace Game.Path.Obstacles
+{
+    public enum ObstacleType
+    {
+        Box,
+        BoxGroup,
+        Bounce,
+        Cross
+    }
+}

@@ -1,0 +1,11 @@
+namespace Game.Path
+{
+  public enum SegmentDirection
+  {
+    Undef,
+    Forward,
+    Left,
+    Right,
+    Back
+  }
+}

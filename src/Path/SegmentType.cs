@@ -1,0 +1,10 @@
+namespace Game.Path
+{
+  public enum SegmentType
+  {
+    Straight,
+    Corner,
+    Cap,
+    Goal
+  }
+}

@@ -1,0 +1,10 @@
+namespace Game {
+
+	public enum RewardType {
+		None,
+		OneStar,
+		TwoStars,
+		ThreeStars
+	}
+
+}

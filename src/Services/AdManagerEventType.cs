@@ -1,0 +1,10 @@
+namespace Game.Services
+{
+    public enum AdManagerEventType
+    {
+        AdShown,
+        AdClosed,
+        AdFinished,
+        AdFailed
+    }
+}
