@@ -347,7 +347,7 @@ namespace Game {
 				}
 				case LevelState.Win: {
 					SetupGameOver();
-					_gameWinUI.Open(GameData.highestLevel, _numStrokes, _rewardGoals);
+					_gameWinUI.Open(_currentLevel, _numStrokes, _rewardGoals);
 					GameData.OnWin(_currentLevel, _numStrokes);
 					break;
 				}
@@ -356,7 +356,7 @@ namespace Game {
 					if (prevState == LevelState.ReviveMenu) {
 						_reviveMenu.Close();
 					}
-					_gameLoseUI.Open(_progress, GameData.highestLevel);
+					_gameLoseUI.Open(_progress, _currentLevel);
 					GameData.OnLose(_currentLevel);
 					break;
 				}
@@ -377,7 +377,7 @@ namespace Game {
 		private void ShowAnotherLevel(int level) {
 			// Force the random calls to be the same at the beginning of a level
 			var originalState = UnityEngine.Random.state;
-			UnityEngine.Random.InitState(level);
+			UnityEngine.Random.InitState(level * 10);
 
 			_currentLevel = level;
 

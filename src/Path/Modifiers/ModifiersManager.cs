@@ -22,6 +22,7 @@ namespace Game.Path.Modifiers
 
         public void Init(int level, PathDifficulty pathDificulty)
         {
+            _availableModifiers.Clear();
             for(int i = 0; i < _modifierProperties.Length; i++)
             {
                 var props = _modifierProperties[i];
