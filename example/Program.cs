@@ -110,7 +110,8 @@ namespace Example
                 ends.Add(segment.end.ToString());
                 goal = segment as GoalSegment ?? goal;
             }
-            lines.Add($"Track: {ends.Count} segments, ends {string.Join(" ", ends)}, hole {goal.holeMesh.holeCenter}");
+            // Until LevelManager starts in a scene just loaded, there is no track.
+            if (goal != null) lines.Add($"Track: {ends.Count} segments, ends {string.Join(" ", ends)}, hole {goal.holeMesh.holeCenter}");
             return string.Join(Environment.NewLine, lines);
         }
 

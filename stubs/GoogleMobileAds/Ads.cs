@@ -3,6 +3,9 @@
 // after which the ad is no longer loaded.
 using System;
 
+// Loading never fails and nobody leaves the application here: those events are never raised.
+#pragma warning disable CS0067
+
 namespace GoogleMobileAds.Api
 {
     public static class MobileAds
