@@ -35,7 +35,5 @@ namespace UnityEngine
 
         /// <summary>Grows the size by amount on each axis.</summary>
         public void Expand(float amount) => extents += new Vector3(amount, amount, amount) * 0.5f;
-
-        public override string ToString() => $"Center: {center}, Extents: {extents}";
     }
 }

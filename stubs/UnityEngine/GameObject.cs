@@ -12,8 +12,6 @@ namespace UnityEngine
         internal bool prefabRoot;
         private bool _activeSelf = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, typeof(Transform)) { }
 
         internal GameObject(string name, Type transformType)

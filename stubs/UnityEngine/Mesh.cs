@@ -29,7 +29,6 @@ namespace UnityEngine
         }
 
         public int[] triangles => (int[])_triangles.Clone();
-        public Vector3[] normals => (Vector3[])_normals.Clone();
 
         public void SetVertices(List<Vector3> vertices) => this.vertices = vertices.ToArray();
 
@@ -119,18 +118,13 @@ namespace UnityEngine
         public Mesh mesh;
     }
 
-    public class MeshRenderer : Component
-    {
-        public Material material;
-    }
+    public class MeshRenderer : Component { }
 
     public class Material : Object
     {
         private readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
 
         public Material(string name) { this.name = name; }
-
-        public Color color => GetColor("_Color");
 
         public void SetColor(string name, Color value) => _colors[name] = value;
         public Color GetColor(string name) => _colors.TryGetValue(name, out Color c) ? c : Color.white;

@@ -20,7 +20,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public enum FillMethod { Radial360 }
 
         [SerializeField] private float _fillAmount = 1f;
 
@@ -34,7 +34,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Button : Behaviour, IPointerClickHandler
+    public class Button : Behaviour
     {
         public bool interactable = true;
         public UnityEvent onClick { get; } = new UnityEvent();
