@@ -47,7 +47,6 @@ namespace UnityEngine
         private static void RunFrame()
         {
             Input.BeginFrame();
-            Time.unscaledDeltaTime = FrameTime;
             StartNew();
 
             _fixedTime += FrameTime * Time.timeScale;

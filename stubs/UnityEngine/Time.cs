@@ -5,7 +5,7 @@ namespace UnityEngine
     {
         /// <summary>The frame's scaled time; inside FixedUpdate, the fixed step.</summary>
         public static float deltaTime { get; internal set; } = Engine.FrameTime;
-        public static float unscaledDeltaTime { get; internal set; } = Engine.FrameTime;
+        public static float unscaledDeltaTime => Engine.FrameTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
     }
