@@ -75,7 +75,7 @@ namespace UnityEngine
         }
 
         private static bool IsSerialized(FieldInfo f) =>
-            !f.IsInitOnly && !f.IsNotSerialized
+            !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))
             && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
             && IsSerializable(f.FieldType);
 
@@ -85,7 +85,7 @@ namespace UnityEngine
             if (t.IsArray) return IsSerializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializable(t.GetGenericArguments()[0]);
             // The engine serializes the project's own [Serializable] types, not the framework's.
-            return t.IsSerializable && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
+            return t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
         }
 
         private static object CopyValue(object value, Dictionary<Object, Object> map)
