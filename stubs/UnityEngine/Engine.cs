@@ -149,7 +149,7 @@ namespace UnityEngine
 
         internal static void Destroy(Object obj)
         {
-            if (obj is object && !_toDestroy.Contains(obj)) _toDestroy.Add(obj);
+            if (!(obj is null) && !_toDestroy.Contains(obj)) _toDestroy.Add(obj);
         }
 
         private static void DestroyPending()
