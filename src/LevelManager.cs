@@ -380,6 +380,8 @@ namespace Game {
 			UnityEngine.Random.InitState(level * 10);
 
 			_currentLevel = level;
+			_numStrokes = 0;
+			_didRevive = false;
 
 			ColorScheme.Reset();
 			_materialsManager.Reset();
@@ -397,6 +399,7 @@ namespace Game {
 				var canGoBack = _currentLevel < GameData.highestLevel;
 				var numStrokesLevel = GameData.GetBestStrokesForLevel(level);
 				_mainMenu.Reset(_currentLevel, canGoBack, numStrokesLevel, _rewardGoals);
+				_levelUI.Reset(_currentLevel);
 				_gameCam.ShowTrack(_pathManager.bounds);
 			}
 

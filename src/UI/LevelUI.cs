@@ -20,10 +20,15 @@ namespace Game.UI
         // Public functions -----------------------
         public void Init(int levelNumber, ForceManager forceManager)
         {
+            Reset(levelNumber);
+            _touchMarkerManager.Init(forceManager);
+        }
+
+        public void Reset(int levelNumber)
+        {
             _levelProgressBar.Init(levelNumber);
             _startLevelLabel.Init(levelNumber);
             _nextLevelLabel.Init(levelNumber + 1);
-            _touchMarkerManager.Init(forceManager);
         }
 
         // Private fields -------------------

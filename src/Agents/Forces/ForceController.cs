@@ -24,6 +24,7 @@ namespace Game.Agents.Forces
         public void Begin(Vector3 position, float maxDistance, float maxForce)
         {
             _startPosition = position;
+            _diff = Vector3.zero;
             _render.Begin(targetAgent.trans, Vector3.forward);
             _maxDistance = maxDistance;
             _maxForce = maxForce;
