@@ -96,6 +96,38 @@ namespace Tests
         }
 
         [Fact]
+        public void EachAttemptFromTheMainMenuStartsAfresh()
+        {
+            Start(highestLevel: 4);
+            Run("click PrevLevelButton");
+            Run("click PrevLevelButton");
+            Play();
+            Assert.Equal("LevelUI: progress 0% | 2 | 3 | [HomeButton]", Line("LevelUI"));
+
+            Shoot(0f, -100f);
+            Wait(15f);
+            Vector3 stopped = ball.trans.position;
+            Run("down 540 500");
+            Run("up 540 500");
+            Wait(2f);
+            Assert.InRange((ball.trans.position - stopped).magnitude, 0f, 0.5f);
+
+            Drop();
+            Run("click PlayVideoButton");
+            Run("click HomeButton");
+            Play();
+            Drop();
+            Assert.Equal(LevelState.ReviveMenu, state);
+
+            Run("click PlayVideoButton");
+            Run("click HomeButton");
+            Play();
+            Shoot(0f, -20f);
+            Sink();
+            Assert.Contains("| HOLE IN ONE |", Line("GameWinUI"));
+        }
+
+        [Fact]
         public void ReviveCountdownPlaysTheVideoAndASecondFallLoses()
         {
             Start();
