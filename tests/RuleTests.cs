@@ -123,8 +123,9 @@ namespace Tests
             Run("click HomeButton");
             Play();
             Shoot(0f, -20f);
+            Shoot(0f, -20f);
             Sink();
-            Assert.Contains("| HOLE IN ONE |", Line("GameWinUI"));
+            Assert.Contains("| 2 STROKES |", Line("GameWinUI"));
         }
 
         [Fact]
