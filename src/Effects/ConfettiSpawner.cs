@@ -88,7 +88,7 @@ namespace Game.Effects
             var z = a.sine * side;
 
             var vel = new Vector3(x, y, z);
-            return vel.normalized;
+            return vel;
         }
     }
 }
