@@ -16,6 +16,10 @@ namespace Game.Path
 
         public virtual void CreateMesh(Segment segment)
         {
+            _vertices.Clear();
+            _normals.Clear();
+            _triangles.Clear();
+
             List<Vector3> left = segment.GetEdgePoints(EdgeSide.Left);
             List<Vector3> right = segment.GetEdgePoints(EdgeSide.Right);
 

@@ -36,6 +36,12 @@ namespace Game.Path
 
     public void CreateMesh(Segment segment, float thickness, float heightAbove, float heightBelow)
     {
+      _inPoints.Clear();
+      _outPoints.Clear();
+      _outNormals.Clear();
+      _vertices.Clear();
+      _triangles.Clear();
+
       mesh.name = meshName;
 
       var pos = transform.position;
