@@ -7,12 +7,26 @@ namespace Game.UI
     public abstract class UIItem : MonoBehaviour
     {
         // Properties --------------------------
-        public UIMoveAnimation moveAnimation { get; private set; }
+        public UIMoveAnimation moveAnimation
+        {
+            get
+            {
+                if (_moveAnimation == null)
+                {
+                    _moveAnimation = GetComponent<UIMoveAnimation>();
+                }
+                return _moveAnimation;
+            }
+            private set { _moveAnimation = value; }
+        }
 
         // Unity LifeCycle ----------------------
         protected virtual void Awake()
         {
             moveAnimation = GetComponent<UIMoveAnimation>();
         }               
+
+        // Private fields -----------------------
+        private UIMoveAnimation _moveAnimation;
     }
 }

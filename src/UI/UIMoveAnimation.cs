@@ -53,12 +53,13 @@ namespace Game.UI
         {
             if (!_initedOpenPos)
             {
+                _trans = GetComponent<RectTransform>();
                 _openedPos = _trans.position;
                 _initedOpenPos = true;
             }
 
             _trans.position = _openedPos;
-            _progress = 0.0f;
+            _progress = 1.0f;
             gameObject.SetActive(true);
             _closing = false;
         }
@@ -67,6 +68,7 @@ namespace Game.UI
         {
             if (!_initedOpenPos)
             {
+                _trans = GetComponent<RectTransform>();
                 _openedPos = _trans.position;
                 _initedOpenPos = true;
             }
@@ -80,6 +82,7 @@ namespace Game.UI
         {
             if (!_initedOpenPos)
             {
+                _trans = GetComponent<RectTransform>();
                 _openedPos = _trans.position;
                 _initedOpenPos = true;
             }
@@ -94,6 +97,7 @@ namespace Game.UI
         {
             if (!_initedOpenPos)
             {
+                _trans = GetComponent<RectTransform>();
                 _openedPos = _trans.position;
                 _initedOpenPos = true;
             }
