@@ -104,11 +104,13 @@ namespace Game.Agents
         {
             if (_agents.Count > 0)
             {
-                // Returns every ball straight to the pool. Only UpdateOutsideAgents raises
-                // AgentRemoved.
+                // Returns every ball to the pool. AgentRemoved is raised while the list still
+                // holds them all, so no listener takes it for the last ball falling.
                 for (int i = 0; i < _agents.Count; ++i)
                 {
                     Agent agent = _agents[i];
+                    AgentManagerEventData data = new AgentManagerEventData(AgentManagerEventType.AgentRemoved, this, agent);
+                    onEvent.Invoke(data);
                     _agentPool.AddToPool(agent);
                 }
                 _agents.Clear();
@@ -181,6 +183,7 @@ namespace Game.Agents
 
                     _agentPool.AddToPool(agent);
                     --numAgents;
+                    --i;
                 }
             }
         }
