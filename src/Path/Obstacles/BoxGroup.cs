@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Talnofen.Math;
 using UnityEngine;
 
@@ -10,12 +11,21 @@ namespace Game.Path.Obstacles
         [SerializeField]
         private RangeF _boxSizeRange;
 
+        private List<Obstacle> _boxes = new List<Obstacle>();
+
         public override ObstacleType obstacleType { get { return ObstacleType.BoxGroup; } }
 
         public void Init(Vector3 pos, Transform parent, ObstaclePoolManager poolManager)
         {
             base.Init(pos, parent);
             pos.y += 0.5f;
+
+            // The boxes of the group's last use go back to their pool first.
+            for (int i = 0; i < _boxes.Count; i++)
+            {
+                poolManager.Remove(_boxes[i]);
+            }
+            _boxes.Clear();
 
             var boxCount = _boxCountRange.random;
             if(boxCount == 0)
@@ -32,6 +42,7 @@ namespace Game.Path.Obstacles
                 obst.Init(obstPos, trans);
                 var s = _boxSizeRange.random;
                 obst.trans.localScale = new Vector3(s, s, s);
+                _boxes.Add(obst);
             }
         }
     }
