@@ -166,7 +166,11 @@ namespace Game.Services
 
         void Awake()
         {
+#if UNITY_IOS
+            _platformType = PlatformType.iOS;
+#else
             _platformType = PlatformType.Android;
+#endif
             _isEditor = false;
 
             if(!_adsInited)
@@ -211,6 +215,7 @@ namespace Game.Services
         void LoadRewarded()
         {
             RewardBasedVideoAd rewarded = RewardBasedVideoAd.Instance;
+            RemoveRewardedHandlers(rewarded);
             rewarded.OnAdLoaded += OnRewardedVideoLoaded;
             rewarded.OnAdFailedToLoad += OnRewaredFailedToLoad;
             rewarded.OnAdOpening += OnRewaredVideoOpened;
@@ -223,6 +228,28 @@ namespace Game.Services
             {   
                 AdRequest request = new AdRequest.Builder().Build();
                 rewarded.LoadAd(request, this.info.rewardedId);
+            }
+        }
+
+        void RemoveRewardedHandlers(RewardBasedVideoAd rewarded)
+        {
+            rewarded.OnAdLoaded -= OnRewardedVideoLoaded;
+            rewarded.OnAdFailedToLoad -= OnRewaredFailedToLoad;
+            rewarded.OnAdOpening -= OnRewaredVideoOpened;
+            rewarded.OnAdStarted -= OnRewaredVideoStarted;
+            rewarded.OnAdRewarded -= OnRewardedVideoComplete;
+            rewarded.OnAdClosed -= OnRewardedVideoClosed;
+            rewarded.OnAdLeavingApplication -= OnExitingApplication;
+        }
+
+        void OnDestroy()
+        {
+            RemoveRewardedHandlers(RewardBasedVideoAd.Instance);
+
+            if(_interstitial != null)
+            {
+                _interstitial.Destroy();
+                _interstitial = null;
             }
         }
 
@@ -303,9 +330,9 @@ namespace Game.Services
             get
             {
                 if(_useTestAds)
-                    return _testAndroidAdsInfo;
+                    return _platformType == PlatformType.iOS ? _testIosAdsInfo : _testAndroidAdsInfo;
 
-                return _androidAdsInfo;
+                return _platformType == PlatformType.iOS ? _iosAdsInfo : _androidAdsInfo;
             }
         }
     }

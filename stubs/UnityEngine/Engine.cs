@@ -183,6 +183,10 @@ namespace UnityEngine
 
         private static void MarkDestroyed(GameObject go)
         {
+            foreach (Component c in go.components)
+            {
+                if (c is MonoBehaviour b && b.awoken && !b.destroyed) Call(b, "OnDestroy");
+            }
             go.destroyed = true;
             foreach (Component c in go.components) c.destroyed = true;
             foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
