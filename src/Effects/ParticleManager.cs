@@ -86,6 +86,7 @@ namespace Game.Effects
                     _poolManager.Remove(p);
                     _particles.RemoveAt(i);
                     --numParticles;
+                    --i;
                 }
             }
 

@@ -56,14 +56,15 @@ namespace Game.Agents.Forces
         public ForceManagerEvent onEvent { get; private set; }
 
         /// <summary>
-        /// Write-only. Any assignment first turns input off, and assigning true then arms a 0.5 s
-        /// delay, after which Update turns input on.
+        /// Write-only. Any assignment first turns input off and drops a pending delay, and
+        /// assigning true then arms a 0.5 s delay, after which Update turns input on.
         /// </summary>
         public bool isActive
         {
             set
             {
                 _isActive = false;
+                _activeDelay = 0f;
                 if (value)
                 {
                     _activeDelay = 0.5f;

@@ -32,7 +32,7 @@ namespace Game.Path.Modifiers
                 }
             }
 
-            numModifiers = 1 + level / _numLevelsToIncreaseNumModifiers;
+            numModifiers = _baseNumModifiers + level / _numLevelsToIncreaseNumModifiers;
             _pathDifficulty = pathDificulty;
         }
 
