@@ -167,12 +167,18 @@ namespace Tests
         {
             Start();
             Play();
+            Transform bar = scene.menus[1].GetComponentsInChildren<UIItem>()[0].transform;
+            float opened = bar.position.y;
             Run("click HomeButton");
             Wait(1f);
             Assert.Null(Line("LevelUI"));
             Assert.Contains("LEVEL 1 | [PrevLevelButton off] | [NextLevelButton off]", Line("MainMenu"));
 
             Play();
+            Run("down 540 500");
+            Run("drag 540 400");
+            Assert.Single(Program.Screen().Split(Environment.NewLine), line => line.StartsWith("Aim"));
+            Run("up 540 400");
             Sink();
             Run("click HomeButton");
             Wait(1f);
@@ -180,6 +186,7 @@ namespace Tests
             Assert.Contains("LEVEL 1 | [PrevLevelButton off] | [NextLevelButton]", Line("MainMenu"));
 
             Play();
+            Assert.Equal(opened, bar.position.y);
             Drop();
             Run("click SkipButton");
             Run("click HomeButton");
@@ -269,6 +276,12 @@ namespace Tests
             }
             for (int level = 4; level >= 1; level--) Run("click PrevLevelButton");
             Assert.All(obstacles, o => Assert.Equal(ObstacleType.Box, o.obstacleType));
+            Run("click NextLevelButton");
+            int boxes = obstacles.OfType<BoxGroup>().Single().GetComponentsInChildren<BoxObstacle>().Length;
+            Run("click PrevLevelButton");
+            Run("click NextLevelButton");
+            Assert.Equal(boxes, obstacles.OfType<BoxGroup>().Single().GetComponentsInChildren<BoxObstacle>().Length);
+            Run("click PrevLevelButton");
 
             var pools = Get<ObstaclePoolManager>(scene.obstacleManager, "_poolManager");
             Obstacle spring = pools.GetNext(ObstacleType.Bounce);
@@ -317,6 +330,8 @@ namespace Tests
 
             Play();
             Sink();
+            Wait(0.1f);
+            Assert.Contains(scene.particleManager.GetComponentsInChildren<ConfettiParticle>(), p => Get<Vector3>(p, "_vel").magnitude > 3f);
             Wait(6f);
             ConfettiParticle[] all = scene.particleManager.GetComponentsInChildren<ConfettiParticle>(true);
             ConfettiParticle[] active = scene.particleManager.GetComponentsInChildren<ConfettiParticle>();
@@ -420,8 +435,15 @@ namespace Tests
             ads.Show(AdType.Interstitial);
             Assert.False(ads.ShouldShowAd(AdType.Interstitial));
             ads.Show(AdType.Rewarded);
+            ads.Show(AdType.Rewarded);
             ads.OnRewaredFailedToLoad(null, new AdFailedToLoadEventArgs());
-            Assert.Equal(new[] { "Interstitial AdShown", "Interstitial AdClosed", "Rewarded AdShown", "Rewarded AdFinished", "Rewarded AdClosed", "Rewarded AdFailed" }, events.Distinct());
+            string[] rewarded = { "Rewarded AdShown", "Rewarded AdFinished", "Rewarded AdClosed" };
+            Assert.Equal(new[] { "Interstitial AdShown", "Interstitial AdClosed" }.Concat(rewarded).Concat(rewarded).Append("Rewarded AdFailed"), events);
+
+            // A scene loaded again leaves the old ad manager deaf.
+            Load(GameScene.Name);
+            scene.adManager.Show(AdType.Rewarded);
+            Assert.Equal(9, events.Count);
         }
 
         [Fact]
