@@ -422,6 +422,10 @@ namespace Game {
 		private void OnReviveSelected(ReviveMenu sender) {
 			if (_state == LevelState.ReviveMenu) {
 				_reviveMenu.Close();
+				if (_adManager.ShouldShowAd(AdType.Rewarded) == false) {
+					SetState(LevelState.Lose);
+					return;
+				}
 				_adManager.Show(AdType.Rewarded);
 				if (_adManager.supportsAds == false) {
 					_adManager.SimulateAdCanceled(AdType.Rewarded);
