@@ -186,9 +186,9 @@ namespace UnityEngine
             foreach (Component c in go.components)
             {
                 if (c is MonoBehaviour b && b.awoken && !b.destroyed) Call(b, "OnDestroy");
+                c.destroyed = true;
             }
             go.destroyed = true;
-            foreach (Component c in go.components) c.destroyed = true;
             foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
         }
 
