@@ -407,7 +407,7 @@ namespace Game {
 		}
 
 		private void OnMainMenuEvent(MainMenuEvent.Data data) {
-			switch (data.evenType) {
+			switch (data.eventType) {
 				case MainMenuEvent.Type.PrevLevelSelected: {
 					ShowAnotherLevel(_currentLevel - 1);
 					break;

@@ -9,11 +9,11 @@ namespace Game.UI
         public struct Data
         {
             public MainMenu sender { get; private set; }
-            public Type evenType { get; private set; }
+            public Type eventType { get; private set; }
             public Data(MainMenu sender, Type eventType)
             {
                 this.sender = sender;
-                evenType = eventType;
+                this.eventType = eventType;
             }
         }
     }
