@@ -436,7 +436,7 @@ namespace Tests
             Assert.False(ads.ShouldShowAd(AdType.Interstitial));
             ads.Show(AdType.Rewarded);
             ads.Show(AdType.Rewarded);
-            ads.OnRewaredFailedToLoad(null, new AdFailedToLoadEventArgs());
+            ads.OnRewardedFailedToLoad(null, new AdFailedToLoadEventArgs());
             string[] rewarded = { "Rewarded AdShown", "Rewarded AdFinished", "Rewarded AdClosed" };
             Assert.Equal(new[] { "Interstitial AdShown", "Interstitial AdClosed" }.Concat(rewarded).Concat(rewarded).Append("Rewarded AdFailed"), events);
 

@@ -179,7 +179,7 @@ namespace Tests
             Wait(0.6f);
             Drop();
             Assert.Equal(LevelState.ReviveMenu, state);
-            scene.adManager.OnRewaredFailedToLoad(null, new AdFailedToLoadEventArgs());
+            scene.adManager.OnRewardedFailedToLoad(null, new AdFailedToLoadEventArgs());
             Assert.Equal(LevelState.Lose, state);
         }
     }

@@ -217,9 +217,9 @@ namespace Game.Services
             RewardBasedVideoAd rewarded = RewardBasedVideoAd.Instance;
             RemoveRewardedHandlers(rewarded);
             rewarded.OnAdLoaded += OnRewardedVideoLoaded;
-            rewarded.OnAdFailedToLoad += OnRewaredFailedToLoad;
-            rewarded.OnAdOpening += OnRewaredVideoOpened;
-            rewarded.OnAdStarted += OnRewaredVideoStarted;
+            rewarded.OnAdFailedToLoad += OnRewardedFailedToLoad;
+            rewarded.OnAdOpening += OnRewardedVideoOpened;
+            rewarded.OnAdStarted += OnRewardedVideoStarted;
             rewarded.OnAdRewarded += OnRewardedVideoComplete;
             rewarded.OnAdClosed += OnRewardedVideoClosed;
             rewarded.OnAdLeavingApplication += OnExitingApplication;
@@ -234,9 +234,9 @@ namespace Game.Services
         void RemoveRewardedHandlers(RewardBasedVideoAd rewarded)
         {
             rewarded.OnAdLoaded -= OnRewardedVideoLoaded;
-            rewarded.OnAdFailedToLoad -= OnRewaredFailedToLoad;
-            rewarded.OnAdOpening -= OnRewaredVideoOpened;
-            rewarded.OnAdStarted -= OnRewaredVideoStarted;
+            rewarded.OnAdFailedToLoad -= OnRewardedFailedToLoad;
+            rewarded.OnAdOpening -= OnRewardedVideoOpened;
+            rewarded.OnAdStarted -= OnRewardedVideoStarted;
             rewarded.OnAdRewarded -= OnRewardedVideoComplete;
             rewarded.OnAdClosed -= OnRewardedVideoClosed;
             rewarded.OnAdLeavingApplication -= OnExitingApplication;
@@ -289,19 +289,19 @@ namespace Game.Services
         {
         }
 
-        public void OnRewaredFailedToLoad(object sender, AdFailedToLoadEventArgs args)
+        public void OnRewardedFailedToLoad(object sender, AdFailedToLoadEventArgs args)
         {
             AdManagerEventData data = new AdManagerEventData(this, AdManagerEventType.AdFailed, AdType.Rewarded);
             this.onEvent.Invoke(data);
         }
 
-        public void OnRewaredVideoOpened(object sender, System.EventArgs args)
+        public void OnRewardedVideoOpened(object sender, System.EventArgs args)
         {
             AdManagerEventData data = new AdManagerEventData(this, AdManagerEventType.AdShown, AdType.Rewarded);
             this.onEvent.Invoke(data);
         }
 
-        public void OnRewaredVideoStarted(object sender, System.EventArgs args)
+        public void OnRewardedVideoStarted(object sender, System.EventArgs args)
         {
         }
 
