@@ -86,20 +86,20 @@ namespace Game.Path
         void CreateHoleMeshSides(List<Vector3> center, List<Vector3> left, List<Vector3> right, float radius)
         {
             int numCenterPoints = center.Count;
-            Vector3 offset = (left[0] - center[0]).normalized * radius;
-            Vector3 offset2 = (right[0] - center[0]).normalized * radius;
+            Vector3 leftOffset = (left[0] - center[0]).normalized * radius;
+            Vector3 rightOffset = (right[0] - center[0]).normalized * radius;
 
             Vector3 position = _trans.position;
 
             for(int i = 0; i < numCenterPoints; ++i) {
                 _vertices.Add(left[i] - position);
-                _vertices.Add(center[i] + offset - position);
+                _vertices.Add(center[i] + leftOffset - position);
             }
             AddTriangles(0, numCenterPoints * 2);
 
             int index = _vertices.Count;
             for(int i = 0; i < numCenterPoints; ++i) {
-                _vertices.Add(center[i] + offset2 - position);
+                _vertices.Add(center[i] + rightOffset - position);
                 _vertices.Add(right[i] - position);
             }
             AddTriangles(index, numCenterPoints * 2);

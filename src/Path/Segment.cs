@@ -16,7 +16,7 @@ namespace Game.Path
     protected List<Vector3> _rightPoints;
     protected List<Vector3> _points;
     protected Dictionary<ModifierType, bool> _modifiers;
-    protected Dictionary<ModifierType, bool> _excludedModifers;
+    protected Dictionary<ModifierType, bool> _excludedModifiers;
     protected bool _inited;
     private Bounds _bounds;
 
@@ -82,7 +82,7 @@ namespace Game.Path
       SetupEdgePoints(_points, _leftPoints, _rightPoints);
       _floorMesh.CreateMesh(this);
 
-      var wallThicc = properties.wallThickness;
+      var wallThickness = properties.wallThickness;
       var wallHeightAbove = properties.wallHeightAboveFloor;
       var wallHeightBelow = properties.wallHeightBelowFloor;
 
@@ -98,7 +98,7 @@ namespace Game.Path
       var count = _wallMeshes.Length;
       for (var i = 0; i < count; i++)
       {
-        _wallMeshes[i].CreateMesh(this, wallThicc, wallHeightAbove, wallHeightBelow);
+        _wallMeshes[i].CreateMesh(this, wallThickness, wallHeightAbove, wallHeightBelow);
       }
 
       CalcBounds();
@@ -111,7 +111,7 @@ namespace Game.Path
         return;
       }
 
-      if (_excludedModifers.ContainsKey(modifier))
+      if (_excludedModifiers.ContainsKey(modifier))
       {
         return;
       }
@@ -142,12 +142,12 @@ namespace Game.Path
 
     public void AddModifierExclusion(ModifierType modifierType)
     {
-      if (_excludedModifers.ContainsKey(modifierType))
+      if (_excludedModifiers.ContainsKey(modifierType))
       {
         return;
       }
 
-      _excludedModifers.Add(modifierType, true);
+      _excludedModifiers.Add(modifierType, true);
     }
 
     protected virtual void Awake()
@@ -156,7 +156,7 @@ namespace Game.Path
       _rightPoints = new List<Vector3>();
       _points = new List<Vector3>();
       _modifiers = new Dictionary<ModifierType, bool>();
-      _excludedModifers = new Dictionary<ModifierType, bool>();
+      _excludedModifiers = new Dictionary<ModifierType, bool>();
 
       trans = transform;
       _bounds = new Bounds();

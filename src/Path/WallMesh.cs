@@ -67,9 +67,9 @@ namespace Game.Path
       CreateInFace(height);
 
       var invertTris = (_side == EdgeSide.Right);
-      var doEnd = (_side == EdgeSide.Left);
+      var invertEndTris = (_side == EdgeSide.Left);
       CreateCap(0, height, invertTris);
-      CreateCap(_inPoints.Count - 1, height, doEnd);
+      CreateCap(_inPoints.Count - 1, height, invertEndTris);
 
       mesh.SetVertices(_vertices);
       mesh.SetTriangles(_triangles, 0);

@@ -20,7 +20,7 @@ namespace Game.Path.Modifiers
         private List<ModifierType> _availableModifiers;
         private PathDifficulty _pathDifficulty;
 
-        public void Init(int level, PathDifficulty pathDificulty)
+        public void Init(int level, PathDifficulty pathDifficulty)
         {
             _availableModifiers.Clear();
             for(int i = 0; i < _modifierProperties.Length; i++)
@@ -33,7 +33,7 @@ namespace Game.Path.Modifiers
             }
 
             numModifiers = _baseNumModifiers + level / _numLevelsToIncreaseNumModifiers;
-            _pathDifficulty = pathDificulty;
+            _pathDifficulty = pathDifficulty;
         }
 
         public ModifierType GetModifier()

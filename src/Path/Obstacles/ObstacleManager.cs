@@ -27,10 +27,10 @@ namespace Game.Path.Obstacles
                 if(pathDifficulty.obstacleProbability.Test())
                 {
                     var s = segments[i];
-                    var obstIndex = _probabilitySpace.randomItem;
+                    var obstType = _probabilitySpace.randomItem;
                     var origin = s.centerPoints[0];
-                    var obst = _poolManager.GetNext(obstIndex);
-                    if(obstIndex == ObstacleType.BoxGroup)
+                    var obst = _poolManager.GetNext(obstType);
+                    if(obstType == ObstacleType.BoxGroup)
                     {
                         (obst as BoxGroup).Init(origin, _parent, _poolManager);
                     }
