@@ -83,12 +83,10 @@ namespace Game.Effects
             var a = Angle.randomCircle;
             var up = _properties.randomUpVel;
             var side = _properties.randomSideVel;
-            var y = up;
             var x = a.cosine * side;
             var z = a.sine * side;
 
-            var vel = new Vector3(x, y, z);
-            return vel;
+            return new Vector3(x, up, z);
         }
     }
 }

@@ -79,7 +79,7 @@ namespace Game.UI
             _counter += Time.deltaTime * letterRotationFrequency * Mathf.PI;
             float currLetterTimeCounter = _counter;
             int numChildren = _letters.Count;
-            Angle dAngle = angleAddPerLetter / (float)numChildren;
+            Angle dAngle = angleAddPerLetter / numChildren;
             for (int i = 0; i < numChildren; i++)
             {
                 MovingLetter currLetter = _letters[i];

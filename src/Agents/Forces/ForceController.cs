@@ -41,15 +41,15 @@ namespace Game.Agents.Forces
 
         public void EndAndApply()
         {
-            float sqrMag = _diff.magnitude;
-            if (sqrMag > Mathf.Epsilon)
+            float magnitude = _diff.magnitude;
+            if (magnitude > Mathf.Epsilon)
             {
                 Vector3 fixedDiff = new Vector3(_diff.x, 0f, _diff.y);
-                fixedDiff /= sqrMag;
+                fixedDiff /= magnitude;
                 // Speed is the drag length over _maxDistance, clamped to 1, times _maxForce. With
                 // values of 200 and 10, a drag of 100 gives 5, and any drag of 200 or more gives
                 // 10.
-                float diffMag = Mathf.Clamp01(sqrMag / _maxDistance) * _maxForce;
+                float diffMag = Mathf.Clamp01(magnitude / _maxDistance) * _maxForce;
                 fixedDiff *= diffMag;
 
                 targetAgent.SetVel(fixedDiff);

@@ -43,41 +43,39 @@ namespace Game.Path.Goal
         protected void CreateBottomFace(Vector3 center, float radius, float depth, int numVerts)
         {
             var a = Angle.zero;
-            var Da = Angle.fullCircle / (float)(numVerts - 1);
+            var step = Angle.fullCircle / (numVerts - 1);
 
             center.y -= depth;
 
-            var vapZero = _vertices.Count;
+            var startIndex = _vertices.Count;
             for (int i = 0; i < numVerts; i++)
             {
                 var vert = new Vector3(a.cosine * radius, 0.0f, a.sine * radius) + center;
                 _vertices.Add(vert);
                 _normals.Add(Vector3.up);
-                a.Add(Da);
+                a.Add(step);
             }
             _vertices.Add(center);
             _normals.Add(Vector3.up);
 
             var centerIndex = _vertices.Count - 1;
 
-            for (int vap = vapZero; vap < _vertices.Count - 2; vap++)
+            for (int vertA = startIndex; vertA < _vertices.Count - 2; vertA++)
             {
-                var vertCenter = centerIndex;
-                var vertA = vap;
-                var vertB = vap + 1;
+                var vertB = vertA + 1;
 
                 _triangles.Add(vertB);
                 _triangles.Add(vertA);
-                _triangles.Add(vertCenter);
+                _triangles.Add(centerIndex);
             }
         }
 
         protected void CreateSideWall(Vector3 center, float radius, float depth, int numVerts)
         {
             var a = Angle.zero;
-            var Da = Angle.fullCircle / (float)(numVerts - 1);
+            var step = Angle.fullCircle / (numVerts - 1);
 
-            var vapZero = _vertices.Count;
+            var startIndex = _vertices.Count;
             for (int i = 0; i < numVerts; i++)
             {
                 var cos = a.cosine;
@@ -96,10 +94,10 @@ namespace Game.Path.Goal
                 _normals.Add(normal);
                 _normals.Add(normal);
 
-                a.Add(Da);
+                a.Add(step);
             }
 
-            SegmentHelper.CreateStripTriangles(_vertices, _triangles, vapZero, false);
+            SegmentHelper.CreateStripTriangles(_vertices, _triangles, startIndex, false);
         }
     }
 }
